@@ -106,4 +106,28 @@ namespace INFITF
         [return: MarshalAs(UnmanagedType.Interface)]
         Document Open([In][MarshalAs(UnmanagedType.BStr)] ref string iFileName);
     }
+
+    [ComImport]
+    [Guid("7CDB17CA-91C1-0000-0280-020BCB000000")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDual)]
+    public interface CATBaseDispatch
+    {
+    }
+
+    [ComImport]
+    [Guid("7FAFF68C-2E6A-0000-0280-020AEF000000")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDual)]
+    public interface AnyObject : CATBaseDispatch
+    {
+    }
+
+    [ComImport]
+    [Guid("91D1D553-495C-11D1-A26E-0000F87546FD")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDual)]
+    public interface Collection : CATBaseDispatch
+    {
+    }
 }
