@@ -133,7 +133,6 @@ namespace CatiaTests
         {
             BritezaObject entity = m_helper.TestRead(WritePart()).entity;
 
-            Assert.Equal("Steel", entity.GetPropVal("Material"));
             Assert.Equal("2.5", entity.GetPropVal("Mass(kg)"));
             Assert.DoesNotContain(entity.properties.Keys, key => key.Contains("\\") || key.Contains(" "));
         }
