@@ -35,6 +35,7 @@ namespace Briteza.Integration.Catia_V5R24_x64
             }
             catch (Exception ex)
             {
+                Dispose();
                 throw new ITMException(emErrorCodeLevel.ERR_NORMAL, string.Format("打开Catia软件失败，错误原因：\r\n{0}", ex.Message));
             }
         }

@@ -12,10 +12,10 @@ namespace Briteza.Integration.Catia_V5R24_x64
         {
             string pdffile= "";
             INFITF.Application catiaApp = (INFITF.Application)Activator.CreateInstance(Type.GetTypeFromProgID("CATIA.Application"));
-            catiaApp.Visible = false;
-            catiaApp.DisplayFileAlerts = false;
             try
             {
+                catiaApp.Visible = false;
+                catiaApp.DisplayFileAlerts = false;
                 INFITF.Documents docs = catiaApp.Documents;
                 INFITF.Document doc = docs.Open(_filename);
 
@@ -41,6 +41,7 @@ namespace Briteza.Integration.Catia_V5R24_x64
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -56,13 +57,14 @@ namespace Briteza.Integration.Catia_V5R24_x64
         public void ExportCATDrawingToPdf(IList<string> _filenames)
         {
             INFITF.Application catiaApp = (INFITF.Application)Activator.CreateInstance(Type.GetTypeFromProgID("CATIA.Application"));
-            catiaApp.Visible = false;
-            catiaApp.DisplayFileAlerts = false;
+            string pdffile = "";
             try
             {
+                catiaApp.Visible = false;
+                catiaApp.DisplayFileAlerts = false;
                 foreach (var _filename in _filenames)
                 {
-                    string pdffile = "";
+                    pdffile = "";
                     INFITF.Documents docs = catiaApp.Documents;
                     INFITF.Document doc = docs.Open(_filename);
 
@@ -94,10 +96,15 @@ namespace Briteza.Integration.Catia_V5R24_x64
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
                 catiaApp.Quit();
+                if (File.Exists(pdffile))
+                {
+                    File.Delete(pdffile);
+                }
             }
         }
 

@@ -101,6 +101,11 @@ namespace CatiaTests
             m_helper.ExportCATDrawingToPdf(new[] { WriteFile("A.CATDrawing"), WriteFile("B.CATDrawing") });
             Assert.True(File.Exists(Path.Combine(m_dir, "A.pdf")));
             Assert.True(File.Exists(Path.Combine(m_dir, "B.pdf")));
+
+            Assert.ThrowsAny<Exception>(() => m_helper.ExportCATDrawingToPdf(Path.Combine(m_dir, "Missing.CATDrawing")));
+            Directory.CreateDirectory(Path.Combine(m_dir, "C.pdf"));
+            Assert.ThrowsAny<Exception>(() => m_helper.ExportCATDrawingToPdf(new[] { WriteFile("C.CATDrawing") }));
+            Assert.False(File.Exists(Path.Combine(m_dir, "C.CATDrawingcache")));
         }
 
         [Fact]
