@@ -110,19 +110,12 @@ namespace Briteza.Integration.Catia_V5R24_x64
                     }
                 }
 
-                string revision = prodOrigin.Revision;
-                string partnumber = prodOrigin.PartNumber;
-                string definition = prodOrigin.Definition;
-                string descriptioninst = prodOrigin.DescriptionInst;
-                string descriptionref = prodOrigin.DescriptionRef;
-                string nomenclature = prodOrigin.Nomenclature;
-
-                root.entity.SetPropVal("Revision", revision);
-                root.entity.SetPropVal("PartNumber", partnumber);
-                root.entity.SetPropVal("Definition", definition);
-                root.entity.SetPropVal("DescriptionInst", descriptioninst);
-                root.entity.SetPropVal("DescriptionRef", descriptionref);
-                root.entity.SetPropVal("Nomenclature", nomenclature);
+                root.entity.SetPropVal("Revision", prodOrigin.Revision);
+                root.entity.SetPropVal("PartNumber", prodOrigin.PartNumber);
+                root.entity.SetPropVal("Definition", prodOrigin.Definition);
+                root.entity.SetPropVal("DescriptionInst", prodOrigin.DescriptionInst);
+                root.entity.SetPropVal("DescriptionRef", prodOrigin.DescriptionRef);
+                root.entity.SetPropVal("Nomenclature", prodOrigin.Nomenclature);
             }
 
 
@@ -198,19 +191,12 @@ namespace Briteza.Integration.Catia_V5R24_x64
                                 }
                             }
 
-                            string revision = prodOrigin.Revision;
-                            string partnumber = prodOrigin.PartNumber;
-                            string definition = prodOrigin.Definition;
-                            string descriptioninst = prodOrigin.DescriptionInst;
-                            string descriptionref = prodOrigin.DescriptionRef;
-                            string nomenclature = prodOrigin.Nomenclature;
-
-                            componentNode.entity.SetPropVal("Revision", revision);
-                            componentNode.entity.SetPropVal("PartNumber", partnumber);
-                            componentNode.entity.SetPropVal("Definition", definition);
-                            componentNode.entity.SetPropVal("DescriptionInst", descriptioninst);
-                            componentNode.entity.SetPropVal("DescriptionRef", descriptionref);
-                            componentNode.entity.SetPropVal("Nomenclature", nomenclature);
+                            componentNode.entity.SetPropVal("Revision", prodOrigin.Revision);
+                            componentNode.entity.SetPropVal("PartNumber", prodOrigin.PartNumber);
+                            componentNode.entity.SetPropVal("Definition", prodOrigin.Definition);
+                            componentNode.entity.SetPropVal("DescriptionInst", prodOrigin.DescriptionInst);
+                            componentNode.entity.SetPropVal("DescriptionRef", prodOrigin.DescriptionRef);
+                            componentNode.entity.SetPropVal("Nomenclature", prodOrigin.Nomenclature);
                         }
                         dicRet[strChildFullPath] = componentNode;
                     }
